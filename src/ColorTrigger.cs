@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ColorTrigger : MonoBehaviour
+{
+    public Color palletColor;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Runs every physics step while overlapping, so colour is reapplied continuously.
+    /// </summary>
+    void OnTriggerStay(Collider other)
+    {
+        other.GetComponentInChildren<Shooting>().paintColor = palletColor;
+    }
+}
