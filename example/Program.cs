@@ -36,7 +36,7 @@ public static class Program
             case "wait":
                 for (var n = Math.Round(float.Parse(word[1]) / Time.deltaTime); n > 1; n--) Engine.Frame();
                 break;
-            case "move": modeToggle.player.transform.position = V(float.Parse(word[1]), float.Parse(word[2]), float.Parse(word[3])); break;
+            case "move" when modeToggle != null: modeToggle.player.transform.position = V(float.Parse(word[1]), float.Parse(word[2]), float.Parse(word[3])); break;
             case "resume" when menuShows: pause.PauseToggle(); break;
             case "finish" when menuShows: modeToggle.sceneSwitch.FinishedPaintLevel(); break;
             case "spectate" when menuShows: modeToggle.SpectatorMode(); break;
@@ -54,7 +54,7 @@ public static class Program
 
     static void Title() => Add<GoToGamePlay>("Title");
 
-    // Materials and art are blank placeholders.
+    // Materials and art are blank.
     static void Level()
     {
         Box("Floor", V(0, 0, 0), V(20, 0.1f, 20));
