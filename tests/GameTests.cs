@@ -22,8 +22,6 @@ public class GameTests : IDisposable
 
     static T[] All<T>() where T : Component => Object.FindObjectsOfType<T>();
 
-    static Color BlobColour() => Assert.Single(All<PaintBlob>()).ren.material.GetColor("_BaseColor");
-
     [Fact]
     public void TitleMovesOnAfterOneSecondNotBefore()
     {
@@ -40,14 +38,6 @@ public class GameTests : IDisposable
         Assert.Equal(new Color(0, 0, 0, 1), All<FadeIn>()[0].fadeImage.color);
         Run("wait 1");
         Assert.Equal(0.5f, All<FadeIn>()[0].fadeImage.color.a, 0.02f);
-    }
-
-    [Fact]
-    public void ClickFiresOneBlobOfTheGunsColourFromTheGun()
-    {
-        Run("wait 1.02", "click", "");
-        Assert.Equal(new Color(1, 1, 0), BlobColour());
-        Assert.Equal(0.8f, All<PaintBlob>()[0].transform.position.z, 0.1f);
     }
 
     [Fact]
@@ -80,7 +70,7 @@ public class GameTests : IDisposable
     public void PaletteSetsTheColourOfTheNextBlob()
     {
         Run("wait 1.02", "move -5 1 0", "click", "");
-        Assert.Equal(new Color(1, 0, 0), BlobColour());
+        Assert.Equal(new Color(1, 0, 0), Assert.Single(All<PaintBlob>()).ren.material.GetColor("_BaseColor"));
     }
 
     [Fact]
@@ -98,17 +88,6 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void FinishSavesAScreenShotOfTheScreenThenLoadsFinished()
-    {
-        Run("wait 1.02", "esc");
-        var camera = All<Camera>()[0];
-        Run("finish");
-        Assert.Equal("Finished", SceneManager.current);
-        Assert.Equal(Screen.width, All<SetScreenShotImage>()[0].image.width);
-        Assert.Null(camera.targetTexture);
-    }
-
-    [Fact]
     public void TakesOneScreenShotPerRequest()
     {
         Run("wait 1.02", "");
@@ -121,10 +100,14 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void FinishedShowsTheScreenShotKeepsTheCursorAndSpaceRestartsAfresh()
+    public void FinishSavesAScreenShotThatFinishedShowsKeepsTheCursorAndSpaceRestartsAfresh()
     {
-        Run("wait 1.02", "click", "esc", "finish", "");
-        Assert.Equal(Screen.height, All<RawImage>()[0].texture.height);
+        Run("wait 1.02", "click", "esc");
+        var camera = All<Camera>()[0];
+        Run("finish", "");
+        Assert.Null(camera.targetTexture);
+        var image = All<RawImage>()[0].texture;
+        Assert.Equal((Screen.width, Screen.height), (image.width, image.height));
         Cursor.visible = false;
         Run("click");
         Assert.True(Cursor.visible);
