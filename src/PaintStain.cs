@@ -74,7 +74,8 @@ public class PaintStain : MonoBehaviour
     /// </summary>
     public void SetMaterial()
     {
-        projector.m_Material = splatMaterial[randomMat];
+        projector.m_Material = new Material(splatMaterial[randomMat]);
+        projector.m_Material.SetColor("_BaseColor", splatColor);
         projector.OnValidate();
 
     }

@@ -232,7 +232,8 @@ public struct Color(float r, float g, float b, float a = 1)
 public class Material : Object
 {
     Dictionary<string, Color> colors = new();
-    internal Material Copy() => new() { name = name, colors = new(colors) };
+    public Material() { }
+    public Material(Material source) => (name, colors) = (source.name, new(source.colors));
     public void SetColor(string name, Color value) => colors[name] = value;
     public Color GetColor(string name) => colors.GetValueOrDefault(name);
 }
@@ -241,7 +242,7 @@ public class Renderer : Component
 {
     public Material sharedMaterial;
     Material own;
-    public Material material => own ??= sharedMaterial.Copy();
+    public Material material => own ??= new(sharedMaterial);
 }
 
 public class Camera : Component { public RenderTexture targetTexture; }

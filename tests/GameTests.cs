@@ -58,9 +58,11 @@ public class GameTests : IDisposable
         Run("wait 1.02", "click");
         while (All<PaintStain>().Length == 0) Run("");
         var stain = All<PaintStain>()[0];
+        Assert.Equal(new Color(1, 1, 0), stain.projector.m_Material.GetColor("_BaseColor"));
         Color After(string wait) { Run(wait); return stain.projector.m_Material.GetColor("_BaseColor"); }
         var (faded, waited, fadingAgain) = (After("wait 1.3"), After("wait 0.4"), After("wait 0.8"));
-        Assert.Contains(stain.projector.m_Material, stain.splatMaterial);
+        Assert.Contains(stain.splatMaterial, m => m.name == stain.projector.m_Material.name);
+        Assert.All(stain.splatMaterial, m => Assert.Equal(new Color(), m.GetColor("_BaseColor")));
         Assert.NotEqual(new Color(), faded);
         Assert.Equal(faded, waited);
         Assert.NotEqual(waited, fadingAgain);
