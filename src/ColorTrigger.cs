@@ -17,6 +17,10 @@ public class ColorTrigger : MonoBehaviour
     /// </summary>
     void OnTriggerStay(Collider other)
     {
-        other.GetComponentInChildren<Shooting>().paintColor = palletColor;
+        Shooting shooting = other.GetComponentInChildren<Shooting>();
+        if (shooting != null)
+        {
+            shooting.paintColor = palletColor;
+        }
     }
 }

@@ -195,11 +195,8 @@ public static class Engine
         foreach (var c in o.components.OfType<MonoBehaviour>()) Call(c, message, args);
     }
 
-    internal static object Call(Component c, string method, params object[] args)
-    {
-        try { return c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args); }
-        catch (TargetInvocationException e) { Debug.Log(e.InnerException); return null; }
-    }
+    internal static object Call(Component c, string method, params object[] args) =>
+        c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
 }
 
 public struct Vector3(float x, float y, float z)

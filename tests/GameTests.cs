@@ -71,7 +71,7 @@ public class GameTests : IDisposable
     [Fact]
     public void PaletteSetsTheColourOfTheNextBlob()
     {
-        Run("wait 1.02", "move -5 1 0", "click", "");
+        Run("wait 1.02", "move -5 -0.3 -1", "click", "");
         Assert.Equal(new Color(1, 0, 0), Assert.Single(All<PaintBlob>()).ren.material.GetColor("_BaseColor"));
     }
 
