@@ -1,7 +1,5 @@
 // The start: plays the engine's part, a frame per input line, and prints the screen.
 using System;
-using System.Buffers.Binary;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Experimental.Rendering.HDPipeline;
 using UnityEngine.SceneManagement;
@@ -84,13 +82,10 @@ public static class Program
         Add<Camera>("Camera").gameObject.AddComponent<ScreenShotManager>();
     }
 
-    // The image is the saved screenshot, as the editor's asset of it would be.
     static void Finished()
     {
         var shot = Add<SetScreenShotImage>("Screen Shot");
         shot.displayImage = shot.gameObject.AddComponent<RawImage>();
-        var png = File.ReadAllBytes(Application.dataPath + "/ScreenShot.png");
-        shot.image = new Texture2D(BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)), TextureFormat.ARGB32, false);
         var cursor = Add<KeepCursor>("Cursor");
         cursor.sceneTransition = cursor.gameObject.AddComponent<SceneSwitcherScript>();
     }

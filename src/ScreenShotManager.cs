@@ -51,7 +51,7 @@ public class ScreenShotManager : MonoBehaviour
             renderResult.ReadPixels(rect, 0, 0);
 
             byte[] byteArray = renderResult.EncodeToPNG();
-            File.WriteAllBytes(Application.dataPath + "/ScreenShot.png", byteArray);
+            File.WriteAllBytes(Application.persistentDataPath + "/ScreenShot.png", byteArray);
             Debug.Log("Camer Flash");
 
             // The temporary texture from TakeScreenShot is handed back and the camera goes back to

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +9,9 @@ public class SetScreenShotImage : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Texture2D shot = new Texture2D(2, 2, TextureFormat.ARGB32, false);
+        shot.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/ScreenShot.png"));
+        image = shot;
         displayImage.texture = image;
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: what the game's scripts call, plus Engine and Input.Press for the host.
 using System;
+using System.Buffers.Binary;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -261,6 +262,7 @@ public class Texture2D : Texture
 {
     public Texture2D(int width, int height, TextureFormat format, bool mipChain) => (this.width, this.height) = (width, height);
     public void ReadPixels(Rect source, int destX, int destY) { }
+    public void LoadImage(byte[] data) => (width, height) = (BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20)));
 
     public byte[] EncodeToPNG()
     {
@@ -292,7 +294,7 @@ public static class Cursor { public static bool visible = true; }
 
 public static class Application
 {
-    public static string dataPath = Environment.CurrentDirectory;
+    public static string persistentDataPath = Environment.CurrentDirectory;
     public static bool quitRequested;
     public static void Quit() => quitRequested = true;
 }

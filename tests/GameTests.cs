@@ -12,11 +12,11 @@ public class GameTests : IDisposable
 
     public GameTests()
     {
-        shot = (Application.dataPath = Directory.CreateTempSubdirectory().FullName) + "/ScreenShot.png";
+        shot = (Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName) + "/ScreenShot.png";
         Program.Start();
     }
 
-    public void Dispose() => Directory.Delete(Application.dataPath, true);
+    public void Dispose() => Directory.Delete(Application.persistentDataPath, true);
 
     static void Run(params string[] lines) => Array.ForEach(lines, line => Program.Step(line));
 
