@@ -4,21 +4,21 @@ using UnityEngine.UI;
 public class FadeIn : MonoBehaviour
 {
     public Image fadeImage;
-    float a;
+    float alpha;
 
     // Start is called before the first frame update
     void Start()
     {
-        a = 1;
+        alpha = 1;
     }
 
     // Update is called once per frame
     void Update()
     {
-        Color newColor = new Color(0, 0, 0, a);
+        Color newColor = new Color(0, 0, 0, alpha);
         fadeImage.color = newColor;
         // Alpha drops from 1 to 0 in 2 seconds, then keeps going negative, which shows the same as
         // clear.
-        a -= Time.deltaTime / 2;
+        alpha -= Time.deltaTime / 2;
     }
 }
