@@ -15,8 +15,7 @@ public class FadeIn : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Color newColor = new Color(0, 0, 0, alpha);
-        fadeImage.color = newColor;
+        fadeImage.color = new Color(0, 0, 0, alpha);
         // Alpha drops from 1 to 0 in 2 seconds, then keeps going negative, which shows the same as
         // clear.
         alpha -= Time.deltaTime / 2;
