@@ -5,20 +5,20 @@ public class GameModeToggle : MonoBehaviour
 {
     public GameObject player;
 
-    private bool toggle;
+    private bool isSpectating;
     public SceneSwitcherScript sceneSwitch;
 
     // Start is called before the first frame update
     void Start()
     {
-        toggle = false;
+        isSpectating = false;
     }
 
     // Update is called once per frame
     void Update()
     {
         // Space and Escape are only handled once spectator mode is on.
-        if(toggle)
+        if(isSpectating)
         {
             if(Input.GetKeyDown(KeyCode.Space))
             {
@@ -37,6 +37,6 @@ public class GameModeToggle : MonoBehaviour
     {
         // Turning off the player also stops its shooting scripts.
         player.SetActive(false);
-        toggle = true;
+        isSpectating = true;
     }
 }
